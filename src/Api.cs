@@ -1,0 +1,93 @@
+using System.Text;
+using System.IO;
+using System.Windows.Forms;
+using System.Net;
+using System.Xml;
+using System.ComponentModel;
+
+namespace RenmeRia
+{
+    /// <summary>
+    /// Posts form data to the service on a background thread and hands the parsed XML to a
+    /// callback.
+    /// </summary>
+    class Api
+    {
+        /// <summary>
+        /// passfail is false together with a null document when the request fails.
+        /// </summary>
+        public delegate void processXml(bool passfail,XmlDocument xml);
+
+        /// <summary>
+        /// postParams must already be URL-encoded form pairs; output_format=xml is appended after
+        /// it.
+        /// </summary>
+        public void fetchXml(string url, string postParams, processXml callback)
+        {
+            System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
+            bool failed = false;
+
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.WorkerReportsProgress = true;
+            
+            // Runs on a thread-pool thread, so nothing here may touch Excel or form controls
+            // directly.
+            worker.DoWork += delegate(object s, DoWorkEventArgs args)
+            {
+                try
+                {
+                    //create request
+                    HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
+                    req.Method = "POST";
+                    req.ContentType = "application/x-www-form-urlencoded";
+                    req.UserAgent = "RenmeRia_Excel_Plugin";
+                    // Timeout is in milliseconds.
+                    req.Timeout = 60000; // 60 seconds
+                    // set response format based on api response
+                    postParams = postParams + "&output_format=xml";
+
+                    //encode the POST string. 
+                    string postData = postParams.ToString();
+                    // The length counts characters, which equals the byte count only because the
+                    // body is written as ASCII.
+                    req.ContentLength = postData.Length;
+
+                    //write request.
+                    StreamWriter stOut = new StreamWriter(req.GetRequestStream(), System.Text.Encoding.ASCII);
+                    stOut.Write(postData);
+                    stOut.Close();
+
+                    //read response 
+                    StreamReader stIn = new StreamReader(req.GetResponse().GetResponseStream());
+                    string response = stIn.ReadToEnd();
+                    stIn.Close();
+
+                    // load xml response into xmlDocument
+                    xmlDocument.LoadXml(response);
+                }
+                catch (WebException)
+                {
+                    // Marks the failure so the completed handler does not also report success.
+                    failed = true;
+                    // Called on the worker thread, unlike the success callback, which runs from
+                    // RunWorkerCompleted.
+                    callback(false, null);
+                }
+                
+            };
+
+            worker.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args)
+            {
+                // Any exception other than WebException, such as malformed XML, is not caught
+                // here, so failed stays false and the callback still receives the document.
+                if (!failed)
+                {
+                    callback(true,xmlDocument);
+                }
+            };
+
+            // Returns at once; the result arrives only through the callback.
+            worker.RunWorkerAsync();
+        }
+    }
+}
