@@ -5,6 +5,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using AddinExpress.MSO;
 using System.Windows.Forms;
+using RenmeRia.Pipe;
 
 namespace RenmeRia
 {
@@ -715,7 +716,7 @@ namespace RenmeRia
                 info += "&renmeria_estimated_price=" + System.Web.HttpUtility.UrlEncode(hepDates);
             }
 
-            bvApi.fetchXml("https://www.renmeria.example/api/bonds/details", info, this.processBondInfo);
+            bvApi.fetchXml(Constants.ApiUrl + "bonds/details", info, this.processBondInfo);
         }
 
         /// <summary>
@@ -726,7 +727,8 @@ namespace RenmeRia
         private void processBondInfo(bool passFail, Xml.XmlDocument xml)
         {
 
-            Xml.XmlElement root = xml.DocumentElement;
+            // A failed request hands over no document.
+            Xml.XmlElement root = passFail ? xml.DocumentElement : null;
             var allWances = new List<BondField>(Constants.bondFields);
             BondField bondFieldObject;
             string strFormat = "";
@@ -817,9 +819,9 @@ namespace RenmeRia
 
                     
                     // Frees the interop references taken for this call before moving to the next
-                    // one.
-                    Marshal.ReleaseComObject(bond_book);
-                    Marshal.ReleaseComObject(bond_sheet);
+                    // one; only real COM objects can be released.
+                    if (Marshal.IsComObject(bond_book)) Marshal.ReleaseComObject(bond_book);
+                    if (Marshal.IsComObject(bond_sheet)) Marshal.ReleaseComObject(bond_sheet);
                 }
 
 
@@ -844,8 +846,8 @@ namespace RenmeRia
                         firstCall.position.RowFirst + 3, firstCall.position.ColumnFirst + 1
                     ] as Excel.Range;
                     invalidSheetRange.Value = "Upgrade to renmeria Pro to see premium information like estimated price, stress testing and historical data.";
-                    Marshal.ReleaseComObject(bond_book);
-                    Marshal.ReleaseComObject(bond_sheet);
+                    if (Marshal.IsComObject(bond_book)) Marshal.ReleaseComObject(bond_book);
+                    if (Marshal.IsComObject(bond_sheet)) Marshal.ReleaseComObject(bond_sheet);
                 }
             }
             else

@@ -67,11 +67,8 @@ namespace RenmeRia
                 }
                 catch (WebException)
                 {
-                    // Marks the failure so the completed handler does not also report success.
+                    // Marks the failure; the completed handler reports it on the caller's thread.
                     failed = true;
-                    // Called on the worker thread, unlike the success callback, which runs from
-                    // RunWorkerCompleted.
-                    callback(false, null);
                 }
                 
             };
@@ -83,6 +80,10 @@ namespace RenmeRia
                 if (!failed)
                 {
                     callback(true,xmlDocument);
+                }
+                else
+                {
+                    callback(false, null);
                 }
             };
 

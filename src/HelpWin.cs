@@ -33,6 +33,14 @@ namespace RenmeRia
         }
 
         /// <summary>
+        /// Shows the given help page in the window's browser.
+        /// </summary>
+        public void loadHelpUrl(string url)
+        {
+            helpWinBrowser.Navigate(url);
+        }
+
+        /// <summary>
         /// This is the onclick handler for the help window, which initiates a search via URL
         /// </summary>
         /// <param name="sender"></param>

@@ -293,7 +293,7 @@ namespace RenmeRia
             usernameField.Enabled = false;
             passwordField.Enabled = false;
 
-            api.fetchXml("https://www.renmeria.example/api/authorization/request", "username=" + HttpUtility.UrlEncode(usernameField.Text) + "&password=" + HttpUtility.UrlEncode( passwordField.Text), new Api.processXml(processLogin));
+            api.fetchXml(Constants.ApiUrl + "authorization/request", "username=" + HttpUtility.UrlEncode(usernameField.Text) + "&password=" + HttpUtility.UrlEncode( passwordField.Text), new Api.processXml(processLogin));
         }
 
         private void processLogin( bool passFail, XmlDocument xml )

@@ -691,10 +691,8 @@ namespace RenmeRia
 			Api api = new Api();
 			BVRegistry bvr = new BVRegistry();
 			string token = bvr.getValue("token", "");
-			// The demo notice replaces the request only when there is no stored token and
-			// LoadBondPipe.callCount() is above zero. With no token and a count of zero, the
-			// request still goes out.
-			if ((token == null || token == "") && LoadBondPipe.callCount() > 0) {
+			// Without a stored token the demo notice replaces the request.
+			if (token == null || token == "") {
 				//User is not logged in, popup a window
 				if(bvDemoWin.IsDisposed){
 					bvDemoWin = new DemoOnly();
@@ -725,7 +723,52 @@ namespace RenmeRia
 					// Strips the trailing comma, so "date_filter=5," becomes "date_filter=5".
 					url_params = url_params.Substring(0,url_params.Length-1);
 				}
-				api.fetchXml("https://www.tradedata.example/api/bonds/history", "access_token="+token+"&"+url_params+"&cusip="+System.Web.HttpUtility.UrlEncode(passedCusip) , new Api.processXml(processHistoryData));
+				api.fetchXml(Constants.TradeApiUrl + "bonds/history", "access_token="+token+"&"+url_params+"&cusip="+System.Web.HttpUtility.UrlEncode(passedCusip) , new Api.processXml(processHistoryData));
+			}
+		}
+
+		/// <summary>
+		/// Callback for the history request: writes the trades into the active sheet right of the
+		/// active cell, with a header row and a trade type legend when the header box was checked.
+		/// </summary>
+		private void processHistoryData(bool passFail, System.Xml.XmlDocument xml)
+		{
+			bvRefreshWin.Close();
+			System.Xml.XmlElement root = passFail ? xml.DocumentElement : null;
+			if (root == null) {
+				MessageBox.Show("An error occurred while communicating with the server. Please try again later", "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				return;
+			}
+			System.Xml.XmlNodeList trades = root.SelectNodes("//item");
+			if (trades.Count == 0) {
+				MessageBox.Show("No trades were found for this CUSIP in the chosen period", "No Trades Found", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
+
+			Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
+			Excel._Worksheet sheet = app.ActiveSheet as Excel._Worksheet;
+			int row = app.ActiveCell.Row;
+			int column = app.ActiveCell.Column + 1;
+			string[] fields = { "date", "time", "price", "yield", "amount", "type" };
+			// This window is closed by now; the add-in keeps the header choice.
+			bool header = AddinModule.CurrentInstance.tradeWizHeaderChecked;
+
+			if (header) {
+				string[] titles = { "Date", "Time", "Price", "Yield", "Amount", "Trade Type" };
+				for (int i = 0; i < titles.Length; i++) {
+					(sheet.Cells[row, column + i] as Excel.Range).Value = titles[i];
+				}
+				row++;
+			}
+			foreach (System.Xml.XmlNode trade in trades) {
+				for (int i = 0; i < fields.Length; i++) {
+					System.Xml.XmlNode value = trade.SelectSingleNode(fields[i]);
+					(sheet.Cells[row, column + i] as Excel.Range).Value = value == null ? "" : value.InnerText;
+				}
+				row++;
+			}
+			if (header) {
+				(sheet.Cells[row + 1, column] as Excel.Range).Value = "Trade Type: P = Customer Purchase, S = Customer Sell, D = Inter-Dealer";
 			}
 		}
 

@@ -7,6 +7,7 @@ namespace RenmeRia {
   using System.Web;
   using System.Windows.Forms;
   using System.Text.RegularExpressions;
+  using Excel = Microsoft.Office.Interop.Excel;
 
   /// <summary>
   /// Wizard for selecting CUSIPs, fields and a target cell.
@@ -161,13 +162,13 @@ namespace RenmeRia {
           object cellValue = cell;
           // Only values exactly 9 characters long are kept, and they are upper-cased. Empty cells
           // come back as null and are skipped.
-          if (cellValue != null && cellValue.ToString().Length == 9 && cusips.Count <= 500) {
+          if (cellValue != null && cellValue.ToString().Length == 9 && cusips.Count < 500) {
             cusips.Add(cellValue.ToString().ToUpper());
           }
         }
       } else {
         object cellValue = selectedRange.Value;
-        if (cellValue != null && cellValue.ToString().Length == 9 && cusips.Count <= 500) {
+        if (cellValue != null && cellValue.ToString().Length == 9 && cusips.Count < 500) {
           cusips.Add(cellValue.ToString().ToUpper());
         }
       }
@@ -375,7 +376,7 @@ namespace RenmeRia {
           string[] entries = Clipboard.GetText().Split( new string[] { " ", "\r\n", "\n", "\r" }, StringSplitOptions.None);
 
           foreach (string cell in entries) {
-            if (cell != null && cell.Length == 9 && P1_selectedCusips.Items.Count <= 500) {
+            if (cell != null && cell.Length == 9 && P1_selectedCusips.Items.Count < 500) {
               P1_selectedCusips.Items.Add(cell.ToUpper());
             }
           }
@@ -384,7 +385,7 @@ namespace RenmeRia {
             // on.
             P1_errorBox.Visible = false;
             nextBtn.Enabled = true;
-            if (P1_selectedCusips.Items.Count > 500) {
+            if (P1_selectedCusips.Items.Count >= 500) {
               System.Windows.Forms.MessageBox.Show("You have reached the maximum number of CUSIPs ("
                 + 500.ToString() + ") in a single request.", "CUSIP Limit Reached", MessageBoxButtons.OK,
                 MessageBoxIcon.Information);
@@ -457,10 +458,11 @@ namespace RenmeRia {
     }
 
     private void _doFieldSearch() {
-      // The grid is rebuilt from Constants.bondFields each time. Rows here do not get the dark
-      // grey premium styling that the load step applies.
+      // The grid is rebuilt from Constants.bondFields each time, with the same dark grey premium
+      // styling that the load step applies.
       P2_availableFields.Rows.Clear();
       int addIndex = 0;
+      string brand = new BVRegistry().getValue("premium", "");
 
       foreach (BondField field in Constants.bondFields) {
         bool add = false;
@@ -490,6 +492,9 @@ namespace RenmeRia {
           P2_availableFields.Rows[addIndex].Cells[0].Value = field.Id;
           P2_availableFields.Rows[addIndex].Cells[1].Value = field.Description;
           P2_availableFields.Rows[addIndex].Cells[2].Value = field.Premium.ToString();
+          if (field.Premium && brand != "1") {
+            P2_availableFields.Rows[addIndex].DefaultCellStyle.ForeColor = Color.DarkGray;
+          }
         }
       }
       P2_availableFields.Sort(P2_availableFields.Columns[1], ListSortDirection.Ascending);
@@ -627,6 +632,38 @@ namespace RenmeRia {
     public void setCell(String cell) {
       P3_cellLocation.Text = cell;
       nextBtn.Enabled = true;
+    }
+
+    /// <summary>
+    /// Writes the header row (when checked) and one BV_LoadBond formula per selected CUSIP from the
+    /// chosen cell down. Requests are held back while writing, then one recalculation sends every
+    /// inserted CUSIP in a single request.
+    /// </summary>
+    private void doFunctionInsert() {
+      Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
+      Excel._Worksheet sheet = app.ActiveSheet as Excel._Worksheet;
+      Excel.Range target = sheet.get_Range(P3_cellLocation.Text);
+      int row = target.Row;
+      string[] fields = new string[P3_selectedFields.Items.Count];
+      P3_selectedFields.Items.CopyTo(fields, 0);
+      // The date goes into the formulas only when the historical date group holds one.
+      string date = hepDate.CustomFormat == "MM/dd/yyyy" ? hepDate.Value.ToString("MM/dd/yyyy") : "";
+
+      AddinModule.CurrentInstance.setBulkAdd(true);
+      if (P1_DisplayHeader.Checked) {
+        (sheet.Cells[row, target.Column] as Excel.Range).Value = "CUSIP";
+        for (int i = 0; i < fields.Length; i++) {
+          (sheet.Cells[row, target.Column + i + 1] as Excel.Range).Value = fields[i];
+        }
+        row++;
+      }
+      foreach (object cusip in P3_selectedCusips.Items) {
+        (sheet.Cells[row, target.Column] as Excel.Range).Value = "=BV_LoadBond(\"" + cusip + "\",\""
+          + String.Join(",", fields) + "\",\"" + date + "\")";
+        row++;
+      }
+      AddinModule.CurrentInstance.setBulkAdd(false);
+      app.Calculate();
     }
     #endregion
 
