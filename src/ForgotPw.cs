@@ -103,19 +103,11 @@ namespace RenmeRia
 
         private void resetBtn_Click(object sender, EventArgs e)
         {
-            string username = usernameTxt.Text.Trim();
-            if (username == "")
-            {
-                statusLbl.ForeColor = Color.Maroon;
-                statusLbl.Text = "Please enter your username.";
-                return;
-            }
-
             // One request at a time; the answer enables the button again.
             resetBtn.Enabled = false;
             statusLbl.ForeColor = SystemColors.ControlText;
             statusLbl.Text = "Contacting RenmeRia...";
-            new Api().fetchXml(Constants.ApiUrl + "authorization/reset", "username=" + HttpUtility.UrlEncode(username), processReset);
+            new Api().fetchXml(Constants.ApiUrl + "authorization/reset", "username=" + HttpUtility.UrlEncode(usernameTxt.Text), processReset);
         }
 
         /// <summary>
@@ -123,14 +115,9 @@ namespace RenmeRia
         /// </summary>
         private void processReset(bool passFail, XmlDocument xml)
         {
-            // The window may have been closed while the request ran.
-            if (IsDisposed)
-            {
-                return;
-            }
             resetBtn.Enabled = true;
 
-            XmlNode status = passFail && xml != null ? xml.SelectSingleNode("//status") : null;
+            XmlNode status = passFail ? xml.SelectSingleNode("//status") : null;
             if (status != null && status.InnerText == "sent")
             {
                 statusLbl.ForeColor = Color.DarkGreen;

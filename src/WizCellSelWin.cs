@@ -175,14 +175,9 @@ namespace RenmeRia {
             Show();
         }
 
-        /// <summary>
-        /// With no workbook open there is no active cell, and the shown address stays as it was.
-        /// </summary>
         private void readActiveCell() {
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
-            Excel.Range cell = app.ActiveCell as Excel.Range;
-            if (cell != null)
-                currentCell.Text = cell.Address;
+            currentCell.Text = ((Excel.Range)app.ActiveCell).Address;
         }
 
         private void mouseHook_MouseUp(object sender, MouseEventArgs e) {
@@ -195,14 +190,13 @@ namespace RenmeRia {
 
         /// <summary>
         /// The OK button and the grid icon both end here: the hook is stopped, the wizard is shown
-        /// again and gets the address (none when no cell could be read, so Finish stays off).
+        /// again and gets the address.
         /// </summary>
         private void endSelection() {
             mouseHook.Stop();
 
             this.myParent.Visible = true;
-            if (currentCell.Text != "")
-                this.myParent.setCell(currentCell.Text);
+            this.myParent.setCell(currentCell.Text);
             this.Close();
         }
 

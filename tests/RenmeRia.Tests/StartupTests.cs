@@ -20,6 +20,9 @@ namespace RenmeRia.Tests
             string[] labels = { "All Fields Report", "Basic Fields Report", "Estimated Price Report", "Historical Estimated Price", "Ratings Report" };
             Host.Run(() =>
             {
+                // Other tests log in and out: the ribbon's load step runs again with no token, as at start-up.
+                Host.Addin.setLogoutBtnStatus(true);
+                Host.Call(Host.Addin, "AddinModule_OnRibbonLoaded", null, null);
                 BVRegistry reg = new BVRegistry();
                 for (int i = 0; i < ids.Length; i++)
                 {

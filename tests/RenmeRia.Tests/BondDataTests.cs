@@ -1,0 +1,129 @@
+using System.Threading;
+using AddinExpress.MSO;
+using RenmeRia.Pipe;
+using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace RenmeRia.Tests
+{
+    public class BondDataTests
+    {
+        public BondDataTests()
+        {
+            Host.Reset();
+        }
+
+        private static bool Calculating()
+        {
+            return Host.Field<bool>(Host.Addin, "isCalculating");
+        }
+
+        private static Excel.Range Cell(Excel._Worksheet sheet, string address)
+        {
+            return sheet.get_Range(address);
+        }
+
+        [Fact]
+        public void RefreshLoadsEveryFormulaOfEveryWorkbookInOneRequest()
+        {
+            Host.LogIn(true);
+            Host.Run(() =>
+            {
+                Excel._Workbook book = Host.App.ActiveWorkbook;
+                Excel._Worksheet first = (Excel._Worksheet)book.Sheets["Sheet1"];
+                Excel._Worksheet second = (Excel._Worksheet)book.Sheets["Sheet2"];
+                Host.Addin.setBulkAdd(true);
+                Cell(first, "B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon,maturity,nosuchfield\",\"\")";
+                Cell(first, "B3").Value = "=BV_LoadBond(\"999999999\",\"coupon\",\"\")";
+                Cell(second, "A5").Value = "=BV_LoadBond(\"500600CE3\",\"renmeria_estimated_price,date\",\"12/01/2026\")";
+                Host.Addin.setBulkAdd(false);
+                LoadBondPipe.clearCalls();
+
+                Assert.True(ADXExcelHost.Click("Refresh Workbooks"));
+                // Every formula was queued before the one request went out.
+                Assert.True(Calculating());
+                Assert.Equal(3, LoadBondPipe.callCount());
+                Host.WaitFor(() => !Calculating());
+
+                Assert.Equal("5.000", Cell(first, "C2").Value);
+                Assert.Equal("0.000", Cell(first, "C2").NumberFormat);
+                Assert.Equal("08/01/2035", Cell(first, "D2").Value);
+                Assert.Equal("mm/dd/yyyy", Cell(first, "D2").NumberFormat);
+                Assert.Equal("#ERROR!", Cell(first, "E2").Value);
+                Assert.Equal("#ERROR!", Cell(first, "C3").Value);
+                // The history entry on or before the asked date.
+                Assert.Equal("11/30/2026", Cell(second, "C5").Value);
+                Assert.NotEqual("", Cell(second, "B5").Value);
+                Assert.Equal(0, LoadBondPipe.callCount());
+                // Premium users get no upgrade notice.
+                Assert.Null(Cell(first, "B5").Value);
+            });
+        }
+
+        [Fact]
+        public void FreeUserGetsPremiumFieldsEmptyAndTheUpgradeNotice()
+        {
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Host.Cell("B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon,estimated_price\",\"\")";
+                Host.WaitFor(() => !Calculating());
+                Host.Cell("B3").Value = "=BV_LoadBond(\"100200AB1\",\"coupon,estimated_price\",\"\")";
+                Host.WaitFor(() => !Calculating());
+
+                Assert.Equal("5.000", Host.Cell("C2").Value);
+                Assert.Equal("", Host.Cell("D2").Value);
+                Assert.Equal("", Host.Cell("D3").Value);
+                Assert.StartsWith("Upgrade to renmeria Pro", (string)Host.Cell("B5").Value);
+            });
+        }
+
+        [Fact]
+        public void LoggedOutRecalculationShowsTheDemoNoticeUntilLogin()
+        {
+            Host.Run(() =>
+            {
+                Host.Cell("B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
+                Assert.NotNull(Host.Shown<DemoOnly>());
+                Assert.False(Calculating());
+                Assert.Equal(1, LoadBondPipe.callCount());
+                Assert.Null(Host.Cell("C2").Value);
+            });
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Assert.True(ADXExcelHost.Click("Refresh", true));
+                Host.WaitFor(() => !Calculating());
+                Assert.Equal("5.000", Host.Cell("C2").Value);
+            });
+        }
+
+        [Fact]
+        public void FailedRequestIsReportedAndTheNextOneGoesOut()
+        {
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Host.Service.Stop();
+                Thread caller = Thread.CurrentThread;
+                Thread called = null;
+                new Api().fetchXml(Host.Url + "api/bonds/details", "", (passFail, xml) => called = Thread.CurrentThread);
+                Host.Cell("B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
+                Host.WaitFor(() => !Calculating() && called != null);
+                // The failure reaches its callback on the thread that asked, like success.
+                Assert.Same(caller, called);
+                Assert.Contains("Error", Host.Messages);
+                Assert.Null(Host.Shown<RefreshWin>());
+                Assert.Equal(0, LoadBondPipe.callCount());
+            });
+            Host.Run(() => Host.StartService(Host.DataDir));
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Host.Cell("B3").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
+                Host.WaitFor(() => !Calculating());
+                Assert.Equal("5.000", Host.Cell("C3").Value);
+            });
+        }
+    }
+}
