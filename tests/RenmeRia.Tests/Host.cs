@@ -23,7 +23,7 @@ namespace RenmeRia.Tests
         public static Excel._Application App;
         public static AddinModule Addin;
         public static RenmeRiaService.Service Service;
-        // Captions of the message boxes shown, each closed at once.
+        // Captions of the message boxes and limit warnings shown, each closed at once.
         public static readonly List<string> Messages = new List<string>();
         public static readonly string DataDir = Path.Combine(Path.GetDirectoryName(new Uri(typeof(Host).Assembly.CodeBase).LocalPath), "data");
         private static Form pump;
@@ -122,7 +122,7 @@ namespace RenmeRia.Tests
         {
             foreach (Form form in OpenForms())
             {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                if ((form.GetType().Name == "MessageBoxForm" || form is LimitWin) && form.Visible)
                 {
                     Messages.Add(form.Text);
                     form.Close();

@@ -50,6 +50,8 @@ namespace RenmeRia.Tests
                 Assert.NotNull(Host.Shown<Settings>());
                 // Logged out, Insert Function shows the demo notice instead of the wizard.
                 Assert.True(ADXExcelHost.Click("Insert Function"));
+                Host.Shown<DemoOnly>().Close();
+                Assert.True(ADXExcelHost.Click("All Fields Report"));
                 Assert.NotNull(Host.Shown<DemoOnly>());
                 Assert.Null(Host.Shown<WizWin>());
                 // With no workbook open, Historical Trades says one must be open.
