@@ -38,7 +38,12 @@ namespace AddinExpress.MSO
         {
             Button b = new Button { FlatStyle = FlatStyle.Flat, UseVisualStyleBackColor = false };
             b.FlatAppearance.BorderColor = SystemColors.ControlDark;
-            b.Click += (s, e) => model.RaiseClick();
+            // Like Office, an exception in the add-in's handler is reported, not the end of the host.
+            b.Click += (s, e) =>
+            {
+                try { model.RaiseClick(); }
+                catch (Exception ex) { MessageBox.Show(ex.Message, "Add-in Error", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+            };
             model.View = b;
             return b;
         }

@@ -30,7 +30,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             this.app = app;
             Text = "Excel";
-            Size = new Size(1000, 700);
+            Size = new Size(1240, 720); // wide enough for the whole RenmeRia ribbon tab and toolbar (Help, About Us, Logout)
 
             var menu = new MenuStrip();
             var file = new ToolStripMenuItem("File");

@@ -1,6 +1,7 @@
 // Stand-in for the RenmeRia web service and the trade data service, which can't be reached here.
 // An HttpListener serving both on one prefix; every answer is XML built from the CSV files in the
-// data folder (users.csv, bonds.csv, prices.csv, trades.csv), read once at start.
+// data folder (users.csv, bonds.csv, prices.csv, trades.csv), read once at start. The program keeps the
+// tokens it hands out in a file, so that, like the real service, it still knows them after a restart.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -35,11 +36,16 @@ namespace RenmeRiaService
         readonly Dictionary<string, List<Price>> prices;                      // CUSIP -> history by date
         readonly Dictionary<string, List<Trade>> trades;                      // CUSIP -> trades
         readonly ConcurrentDictionary<string, string> tokens = new ConcurrentDictionary<string, string>();
+        readonly string tokenFile;                                           // null: tokens last as long as this instance
         readonly ConcurrentDictionary<string, bool> premium = new ConcurrentDictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
 
-        public Service(string prefix, string dataDir)
+        public Service(string prefix, string dataDir, string tokenFile = null)
         {
             listener.Prefixes.Add(prefix);
+            this.tokenFile = tokenFile;
+            if (tokenFile != null && File.Exists(tokenFile))
+                foreach (string[] pair in File.ReadAllLines(tokenFile).Select(l => l.Split(',')).Where(p => p.Length == 2))
+                    tokens[pair[0]] = pair[1];
             users = ReadCsv(Path.Combine(dataDir, "users.csv")).Select(r => new[] { r["name"], r["password"], r["email"] }).ToList();
             bonds = ReadCsv(Path.Combine(dataDir, "bonds.csv")).ToDictionary(r => r["cusip"].ToUpperInvariant());
             prices = ReadCsv(Path.Combine(dataDir, "prices.csv"))
@@ -123,6 +129,8 @@ namespace RenmeRiaService
             using (var rng = RandomNumberGenerator.Create()) rng.GetBytes(random);
             string token = string.Concat(random.Select(b => b.ToString("x2")));
             tokens[token] = user[0];
+            if (tokenFile != null)
+                lock (tokens) File.AppendAllText(tokenFile, token + "," + user[0] + Environment.NewLine);
             return new XElement("response", new XElement("access_token", token), new XElement("user_type", premium.ContainsKey(user[0]) ? 2 : 1));
         }
 
@@ -262,7 +270,8 @@ namespace RenmeRiaService
         static void Main(string[] args)
         {
             string prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8765/";
-            var service = new Service(prefix, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
+            var service = new Service(prefix, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"),
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tokens.txt"));
             service.Start();
             Console.WriteLine("RenmeRia service stand-in listening on " + prefix);
             Thread.Sleep(Timeout.Infinite);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using AddinExpress.MSO;
 using RenmeRia.Pipe;
@@ -105,13 +106,12 @@ namespace RenmeRia.Tests
             Host.Run(() =>
             {
                 Host.Service.Stop();
-                Thread caller = Thread.CurrentThread;
-                Thread called = null;
-                new Api().fetchXml(Host.Url + "api/bonds/details", "", (passFail, xml) => called = Thread.CurrentThread);
+                List<Thread> called = new List<Thread>();
+                new Api().fetchXml(Host.Url + "api/bonds/details", "", (passFail, xml) => called.Add(Thread.CurrentThread));
                 Host.Cell("B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
-                Host.WaitFor(() => !Calculating() && called != null);
-                // The failure reaches its callback on the thread that asked, like success.
-                Assert.Same(caller, called);
+                Host.WaitFor(() => !Calculating() && called.Count > 0);
+                // The failure reaches its callback once, on the thread that asked, like success.
+                Assert.Equal(new[] { Thread.CurrentThread }, called);
                 Assert.Contains("Error", Host.Messages);
                 Assert.Null(Host.Shown<RefreshWin>());
                 Assert.Equal(0, LoadBondPipe.callCount());
