@@ -48,6 +48,8 @@ namespace RenmeRia.Tests
                 Assert.NotNull(Host.Shown<AboutUsWin>());
                 Assert.True(ADXExcelHost.Click("Settings", true));
                 Assert.NotNull(Host.Shown<Settings>());
+                Assert.True(ADXExcelHost.Click("Help", true));
+                Assert.NotNull(Host.Shown<HelpWin>());
                 // Logged out, Insert Function shows the demo notice instead of the wizard.
                 Assert.True(ADXExcelHost.Click("Insert Function"));
                 Host.Shown<DemoOnly>().Close();
