@@ -17,6 +17,9 @@ namespace ExcelHost
             Excel.ExcelWindow window = new Excel.ExcelWindow(app);
             ADXExcelHost.LoadAddin(typeof(RenmeRia.AddinModule), app, window);
             ADXExcelHost.LoadXll(typeof(RenmeRia.BVXLL), app);
+            // Like Excel, an exception in a window's event handler is reported, not the end of the host.
+            Application.ThreadException += (s, e) =>
+                MessageBox.Show(e.Exception.Message, "Add-in Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             Application.Run(window);
         }
     }

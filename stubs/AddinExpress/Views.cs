@@ -38,12 +38,7 @@ namespace AddinExpress.MSO
         {
             Button b = new Button { FlatStyle = FlatStyle.Flat, UseVisualStyleBackColor = false };
             b.FlatAppearance.BorderColor = SystemColors.ControlDark;
-            // Like Office, an exception in the add-in's handler is reported, not the end of the host.
-            b.Click += (s, e) =>
-            {
-                try { model.RaiseClick(); }
-                catch (Exception ex) { MessageBox.Show(ex.Message, "Add-in Error", MessageBoxButtons.OK, MessageBoxIcon.Error); }
-            };
+            b.Click += (s, e) => model.RaiseClick();
             model.View = b;
             return b;
         }
