@@ -738,15 +738,25 @@ namespace RenmeRia
             {
                 foreach (LoadBondCall call in LoadBondPipe.getCalls())
                 {
-                    Excel._Workbook bond_book = ExcelApp.Workbooks[call.bookName];
+                    Excel._Workbook bond_book;
                     Excel._Worksheet bond_sheet = null;
-                    if (call.sheetName != null)
+                    try
                     {
-                        bond_sheet = bond_book.Sheets[call.sheetName] as Excel._Worksheet;
+                        bond_book = ExcelApp.Workbooks[call.bookName];
+                        if (call.sheetName != null)
+                        {
+                            bond_sheet = bond_book.Sheets[call.sheetName] as Excel._Worksheet;
+                        }
+                        else
+                        {
+                            bond_sheet = bond_book.ActiveSheet as Excel._Worksheet;
+                        }
                     }
-                    else
+                    catch (COMException)
                     {
-                        bond_sheet = bond_book.ActiveSheet as Excel._Worksheet;
+                        // The workbook or sheet was closed or renamed while the request ran; the
+                        // call has nowhere to write.
+                        continue;
                     }
 
                     Excel.Range yuk = (Excel.Range)bond_sheet.Cells;
@@ -765,6 +775,8 @@ namespace RenmeRia
                         // fieldCounter + 1 is the same column the first field would have used.
                         Excel.Range errorCell = yuk[call.position.RowFirst + 1, fieldCounter + 1] as Excel.Range;
                         errorCell.Value = "#ERROR!";
+                        if (Marshal.IsComObject(bond_book)) Marshal.ReleaseComObject(bond_book);
+                        if (Marshal.IsComObject(bond_sheet)) Marshal.ReleaseComObject(bond_sheet);
                         continue;
                     }
                     // Keeps the call with the greatest RowFirst, so the upgrade notice goes under
@@ -1069,7 +1081,9 @@ namespace RenmeRia
                 else if (count == 5)
                     tempRibButton = bvRibbonReport_Spot5;
 
-                bvCustomReportImages.Images.Add(System.Drawing.Image.FromFile(temp.getImage(32)));
+                // A copy goes into the list, so the file is released at once.
+                using (System.Drawing.Image image = System.Drawing.Image.FromFile(temp.getImage(32)))
+                    bvCustomReportImages.Images.Add(new System.Drawing.Bitmap(image));
                 tempRibButton.ImageList = bvCustomReportImages;
                 tempRibButton.Image = count;
                 tempRibButton.Caption = temp.getLabel();
@@ -1224,8 +1238,12 @@ namespace RenmeRia
 
             List<Template> installedTemplates = Templates.getInstalledTemplates();
             // Matches on the label shown in the combo box, and takes the first template with that
-            // label.
+            // label. Text that names no template opens nothing.
             Template foundTemp = installedTemplates.Find(item => item.getLabel() == reportText);
+            if (foundTemp == null)
+            {
+                return;
+            }
 
             if (!bvWizWin.IsDisposed)
             {

@@ -75,9 +75,9 @@ namespace RenmeRia
 
             worker.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args)
             {
-                // Any exception other than WebException, such as malformed XML, is not caught
-                // here, so failed stays false and the callback still receives the document.
-                if (!failed)
+                // Any other exception in the worker, such as malformed XML, arrives as args.Error
+                // and fails the request too.
+                if (!failed && args.Error == null)
                 {
                     callback(true,xmlDocument);
                 }

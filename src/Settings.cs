@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Security.Cryptography;
+using System.Text;
 using System.Web;
 using System.Windows.Forms;
 using System.Xml;
@@ -325,7 +327,8 @@ namespace RenmeRia
 
                         // Save the login
                         reg.setValue("username", usernameField.Text, "");
-                        reg.setValue("password", passwordField.Text, "");
+                        // Kept encrypted for this Windows user (DPAPI), never as plain text.
+                        reg.setValue("password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(passwordField.Text), null, DataProtectionScope.CurrentUser)), "");
                         reg.setValue("token", loginNode.InnerText, "");
                         AddinModule.CurrentInstance.setLogoutBtnStatus( true );
                         closeWin = true;

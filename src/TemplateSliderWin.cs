@@ -40,6 +40,7 @@ namespace RenmeRia
         }
 
         protected override void OnLoad(EventArgs e) {
+            base.OnLoad(e);
             int parentWinXPos = parentWin.Location.X;
             int parentWinYPos = parentWin.Location.Y;
 

@@ -22,7 +22,8 @@ namespace RenmeRia {
             // Obtain and set the active cell.
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
             object o;
-            o = ((Excel.Range)app.ActiveCell).Value;
+            // With no workbook open there is no active cell.
+            o = app.ActiveCell == null ? null : ((Excel.Range)app.ActiveCell).Value;
             // Only text exactly nine characters long replaces the shown value. Empty cells or
             // other lengths keep the earlier pick.
             if (o != null && o.ToString().Length == 9)
@@ -34,6 +35,8 @@ namespace RenmeRia {
             // cell.
             mouseHook.MouseUp += mouseHook_MouseUp;
             mouseHook.Start();
+            // However the window closes, the hook stops with it.
+            FormClosed += delegate { mouseHook.Stop(); };
         }
 
         private void RTBGotFocus(object sender, EventArgs e) {
@@ -51,7 +54,7 @@ namespace RenmeRia {
         private void mouseHook_MouseUp(object sender, MouseEventArgs e) {
             // Listen for global mouse clicks so we know when they are pointing to a new cell in Excel.
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
-            object o = ((Excel.Range)app.ActiveCell).Value;
+            object o = app.ActiveCell == null ? null : ((Excel.Range)app.ActiveCell).Value;
             if (o != null && o.ToString().Length == 9)
                 currentCUSIP.Text = o.ToString();
         }

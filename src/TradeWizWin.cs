@@ -718,7 +718,7 @@ namespace RenmeRia
 				if (this.rangeAll.Checked) url_params += "9,";
 				// If no preset added a code, the custom start and end dates are sent instead.
 				if (url_params== "date_filter=") {
-					url_params = "date_range_start="+this.customStartDate.Value.ToString("MM/dd/yyyy")+"&date_range_end="+this.customEndDate.Value.ToString("MM/dd/yyyy");
+					url_params = "date_range_start="+this.customStartDate.Value.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture)+"&date_range_end="+this.customEndDate.Value.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 				} else {
 					// Strips the trailing comma, so "date_filter=5," becomes "date_filter=5".
 					url_params = url_params.Substring(0,url_params.Length-1);

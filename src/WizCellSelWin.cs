@@ -161,6 +161,8 @@ namespace RenmeRia {
             mouseHook = new MouseHook();
             mouseHook.MouseUp += mouseHook_MouseUp;
             mouseHook.Start();
+            // However the window closes, the hook stops with it.
+            FormClosed += delegate { mouseHook.Stop(); };
         }
 
         private void RTBGotFocus(object sender, EventArgs e) {
@@ -177,7 +179,9 @@ namespace RenmeRia {
 
         private void readActiveCell() {
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
-            currentCell.Text = ((Excel.Range)app.ActiveCell).Address;
+            // With no workbook open there is no active cell, and the shown address stays.
+            if (app.ActiveCell != null)
+                currentCell.Text = ((Excel.Range)app.ActiveCell).Address;
         }
 
         private void mouseHook_MouseUp(object sender, MouseEventArgs e) {

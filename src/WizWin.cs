@@ -647,7 +647,7 @@ namespace RenmeRia {
       string[] fields = new string[P3_selectedFields.Items.Count];
       P3_selectedFields.Items.CopyTo(fields, 0);
       // The date goes into the formulas only when the historical date group holds one.
-      string date = hepDate.CustomFormat == "MM/dd/yyyy" ? hepDate.Value.ToString("MM/dd/yyyy") : "";
+      string date = hepDate.CustomFormat == "MM/dd/yyyy" ? hepDate.Value.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) : "";
 
       AddinModule.CurrentInstance.setBulkAdd(true);
       if (P1_DisplayHeader.Checked) {
@@ -972,7 +972,7 @@ namespace RenmeRia {
       // 
       // hepDate
       // 
-      this.hepDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+      this.hepDate.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
       this.hepDate.Location = new System.Drawing.Point(161, 48);
       this.hepDate.MinDate = new DateTime(1990, 1, 1, 0, 0, 0, 0);
       this.hepDate.Name = "hepDate";

@@ -95,7 +95,7 @@ namespace Microsoft.Office.Interop.Excel
         {
             T found = index is string s ? list.FirstOrDefault(x => string.Equals(name(x), s, StringComparison.OrdinalIgnoreCase))
                 : Convert.ToInt32(index) >= 1 && Convert.ToInt32(index) <= list.Count ? list[Convert.ToInt32(index) - 1] : default(T);
-            if (found == null) throw new ArgumentException("Subscript out of range: " + index);
+            if (found == null) throw new System.Runtime.InteropServices.COMException("Invalid index.", unchecked((int)0x8002000B)); // DISP_E_BADINDEX, as Excel
             return found;
         }
     }

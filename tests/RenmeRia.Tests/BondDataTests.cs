@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Net;
+using System.Text;
 using System.Threading;
 using AddinExpress.MSO;
 using RenmeRia.Pipe;
@@ -115,11 +117,35 @@ namespace RenmeRia.Tests
                 Assert.Contains("Error", Host.Messages);
                 Assert.Null(Host.Shown<RefreshWin>());
                 Assert.Equal(0, LoadBondPipe.callCount());
+
+                // An answer that is not XML fails the request too.
+                HttpListener page = new HttpListener();
+                page.Prefixes.Add("http://127.0.0.1:8767/");
+                page.Start();
+                page.BeginGetContext(result =>
+                {
+                    HttpListenerResponse response = page.EndGetContext(result).Response;
+                    byte[] body = Encoding.ASCII.GetBytes("<html><body>Service Unavailable");
+                    response.OutputStream.Write(body, 0, body.Length);
+                    response.Close();
+                }, null);
+                List<bool> passed = new List<bool>();
+                new Api().fetchXml("http://127.0.0.1:8767/", "", (passFail, xml) => passed.Add(passFail));
+                Host.WaitFor(() => passed.Count > 0);
+                page.Close();
+                Assert.Equal(new[] { false }, passed);
             });
             Host.Run(() => Host.StartService(Host.DataDir));
             Host.LogIn(false);
             Host.Run(() =>
             {
+                // A workbook closed before its answer arrives is passed over, and the next request
+                // still goes out.
+                Host.App.Workbooks.Add();
+                Host.Cell("B2").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
+                Assert.True(Calculating());
+                Host.App.ActiveWorkbook.Close();
+                Host.WaitFor(() => !Calculating());
                 Host.Cell("B3").Value = "=BV_LoadBond(\"912828ABC\",\"coupon\",\"\")";
                 Host.WaitFor(() => !Calculating());
                 Assert.Equal("5.000", Host.Cell("C3").Value);

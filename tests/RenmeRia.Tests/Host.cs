@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -42,6 +43,9 @@ namespace RenmeRia.Tests
             {
                 pump = new Form();
                 IntPtr handle = pump.Handle;
+                // As in the Excel host, an exception in a window's event handler is reported, here
+                // among the messages, and does not stop the message loop.
+                Application.ThreadException += (s, e) => Messages.Add("Add-in Error");
                 ready.Set();
                 Application.Run();
             });
@@ -196,6 +200,32 @@ namespace RenmeRia.Tests
                 Field<Button>(settings, "loginBtn").PerformClick();
                 WaitFor(() => settings.IsDisposed);
             });
+        }
+
+        /// <summary>
+        /// Runs the action with German regional settings, whose date separator is ".".
+        /// </summary>
+        public static void InGerman(Action action)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        /// <summary>
+        /// A mouse button release, as the global mouse hook sees it.
+        /// </summary>
+        public static void Release()
+        {
+            Message up = Message.Create(IntPtr.Zero, 0x0202, IntPtr.Zero, IntPtr.Zero);
+            Application.FilterMessage(ref up);
         }
 
         public static T Field<T>(object owner, string name)

@@ -1,3 +1,6 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using AddinExpress.MSO;
 using Xunit;
@@ -32,6 +35,8 @@ namespace RenmeRia.Tests
                 BVRegistry reg = new BVRegistry();
                 Assert.NotEqual("", reg.getValue("token"));
                 Assert.Equal("demo", reg.getValue("username"));
+                // The password is kept only encrypted for this user.
+                Assert.Equal("demo123", Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(reg.getValue("password")), null, DataProtectionScope.CurrentUser)));
                 Assert.Equal("0", reg.getValue("premium"));
                 Assert.True(Host.Field<ADXRibbonButton>(Host.Addin, "bvRibbonBtn_logout").Enabled);
                 Assert.True(Host.Field<ADXCommandBarButton>(Host.Addin, "bvCmdBarBtn_LogoutBtn").Enabled);

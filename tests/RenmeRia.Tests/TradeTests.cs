@@ -64,7 +64,8 @@ namespace RenmeRia.Tests
                 Assert.Null(Host.Cell("B3").Value);
                 Assert.StartsWith("Trade Type: P = ", (string)Host.Cell("B4").Value);
 
-                // A custom range, without the header row and legend; the choice carries over.
+                // A custom range, without the header row and legend; the choice carries over. The
+                // dates go out as MM/dd/yyyy whatever the user's date separator.
                 Host.Cell("A10").Value = "912828ABC";
                 wiz = OpenWizard("A10");
                 Assert.True(Host.Field<CheckBox>(wiz, "DisplayHeader").Checked);
@@ -73,12 +74,45 @@ namespace RenmeRia.Tests
                 Host.Field<DateTimePicker>(wiz, "customStartDate").Value = DateTime.Today.AddDays(-45);
                 Host.Call(wiz, "customEndDate_DropDown", null, EventArgs.Empty);
                 Host.Field<DateTimePicker>(wiz, "customEndDate").Value = DateTime.Today.AddDays(-30);
-                Host.Field<Button>(wiz, "submitBtn").PerformClick();
+                Host.InGerman(() => Host.Field<Button>(wiz, "submitBtn").PerformClick());
                 Host.WaitFor(() => Host.Cell("B10").Value != null);
                 Assert.Equal(new object[] { monthAgo, "11:00:00", "100.250", "4.200", "50000", "S" }, Row(10));
                 Assert.Null(Host.Cell("B11").Value);
                 Assert.Null(Host.Cell("B12").Value);
                 Assert.False(Host.Field<CheckBox>(OpenWizard("A10"), "DisplayHeader").Checked);
+            });
+        }
+
+        [Fact]
+        public void ThePickerFollowsClicksUntilItClosesAndBearsAClosedWorkbook()
+        {
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Host.Cell("A1").Value = "912828ABC";
+                Host.Cell("A2").Value = "100200AB1";
+                TradeWizWin wiz = OpenWizard("A1");
+                Host.Field<Button>(wiz, "cusipSelectBtn").PerformClick();
+                TradeWizSelWin picker = Host.Shown<TradeWizSelWin>();
+                TextBox shown = Host.Field<TextBox>(picker, "currentCUSIP");
+                Assert.Equal("912828ABC", shown.Text);
+                Host.Cell("A2").Select();
+                Host.Release();
+                Assert.Equal("100200AB1", shown.Text);
+
+                // Closed by other means than OK, it no longer follows clicks.
+                picker.Close();
+                Host.Cell("A1").Select();
+                Host.Release();
+                Assert.Equal("100200AB1", shown.Text);
+
+                // With no workbook open, the picker opens and takes clicks all the same.
+                Host.App.ActiveWorkbook.Close();
+                Host.Call(wiz, "cusipSelectBtn_Click", null, EventArgs.Empty);
+                Host.Release();
+                Host.Field<Button>(Host.Shown<TradeWizSelWin>(), "okBtn").PerformClick();
+                Assert.True(wiz.Visible);
+                Assert.Empty(Host.Messages);
             });
         }
 

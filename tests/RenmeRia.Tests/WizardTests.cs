@@ -83,6 +83,36 @@ namespace RenmeRia.Tests
         }
 
         [Fact]
+        public void CellPickerFollowsClicksUntilItClosesAndBearsAClosedWorkbook()
+        {
+            Host.LogIn(false);
+            Host.Run(() =>
+            {
+                Host.Cell("A1").Value = "912828ABC";
+                WizWin wiz = OpenWizard("A1");
+                Host.Call(wiz, "cellSelectBtn_Click", null, EventArgs.Empty);
+                TextBox shown = Host.Field<TextBox>(Host.Shown<WizCellSelWin>(), "currentCell");
+                Host.Cell("C3").Select();
+                Host.Release();
+                Assert.Equal("$C$3", shown.Text);
+
+                // Closed by other means than OK, it no longer follows clicks.
+                Host.Shown<WizCellSelWin>().Close();
+                Host.Cell("D4").Select();
+                Host.Release();
+                Assert.Equal("$C$3", shown.Text);
+
+                // With no workbook open, it opens and takes clicks all the same.
+                Host.App.ActiveWorkbook.Close();
+                Host.Call(wiz, "cellSelectBtn_Click", null, EventArgs.Empty);
+                Host.Release();
+                Host.Field<Button>(Host.Shown<WizCellSelWin>(), "okBtn").PerformClick();
+                Assert.True(wiz.Visible);
+                Assert.Empty(Host.Messages);
+            });
+        }
+
+        [Fact]
         public void CusipListStopsAt500()
         {
             Host.LogIn(false);
@@ -161,7 +191,7 @@ namespace RenmeRia.Tests
                 Host.Field<DateTimePicker>(wiz, "hepDate").Value = new DateTime(2026, 12, 1);
                 Next(wiz);
                 wiz.setCell("$C$2");
-                Next(wiz);
+                Host.InGerman(() => Next(wiz));
                 Assert.Equal("=BV_LoadBond(\"912828ABC\",\"security_description,renmeria_estimated_price,date,renmeria_estimated_price_type,coupon\",\"12/01/2026\")", Host.Cell("C3").Formula);
                 Host.WaitFor(() => !Calculating());
                 Assert.Equal("11/30/2026", Host.Cell("F3").Value);
@@ -170,6 +200,11 @@ namespace RenmeRia.Tests
                 Host.Field<ADXCommandBarComboBox>(Host.Addin, "bvCmdBarReport").Text = "Ratings Report";
                 Assert.True(ADXExcelHost.Click("Create Report", true));
                 Assert.Equal("security_description,estimated_price,coupon,current_yield,market_rating,ytm_yield,yield_rating,summary_rating,liquidity_rating,volatility_rating".Split(','), Items(Host.Shown<WizWin>(), "P2_selectedFields"));
+                // Typed text that names no template opens nothing and leaves the open wizard be.
+                WizWin open = Host.Shown<WizWin>();
+                Host.Field<ADXCommandBarComboBox>(Host.Addin, "bvCmdBarReport").Text = "No Such Report";
+                Assert.True(ADXExcelHost.Click("Create Report", true));
+                Assert.Same(open, Host.Shown<WizWin>());
             });
         }
 
