@@ -662,7 +662,7 @@ namespace RenmeRia
             string token = bvReg.getValue("token");
             // With no token, the demo notice appears only if lookups are actually queued, so
             // ordinary recalculations stay silent. The queued calls are left in the pipe.
-            if (((token == null || token == "") && LoadBondPipe.callCount() > 0))
+            if ((token == null || token == "") && LoadBondPipe.callCount() > 0)
             {
                 this._showDemoWin();
                 return;
@@ -729,7 +729,7 @@ namespace RenmeRia
 
             // A failed request hands over no document.
             Xml.XmlElement root = passFail ? xml.DocumentElement : null;
-            var allWances = new List<BondField>(Constants.bondFields);
+            var allFields = new List<BondField>(Constants.bondFields);
             BondField bondFieldObject;
             string strFormat = "";
             LoadBondCall firstCall = null;
@@ -759,7 +759,7 @@ namespace RenmeRia
                         continue;
                     }
 
-                    Excel.Range yuk = (Excel.Range)bond_sheet.Cells;
+                    Excel.Range sheetCells = bond_sheet.Cells;
 
                     // Positions are 0-based and Excel cells are 1-based. The counter is bumped
                     // before each write, so with ColumnFirst = 0 the first field lands in column
@@ -773,7 +773,7 @@ namespace RenmeRia
                     if (currBond == null)
                     {
                         // fieldCounter + 1 is the same column the first field would have used.
-                        Excel.Range errorCell = yuk[call.position.RowFirst + 1, fieldCounter + 1] as Excel.Range;
+                        Excel.Range errorCell = sheetCells[call.position.RowFirst + 1, fieldCounter + 1] as Excel.Range;
                         errorCell.Value = "#ERROR!";
                         if (Marshal.IsComObject(bond_book)) Marshal.ReleaseComObject(bond_book);
                         if (Marshal.IsComObject(bond_sheet)) Marshal.ReleaseComObject(bond_sheet);
@@ -796,7 +796,7 @@ namespace RenmeRia
                             continue;
                         }
 
-                        Excel.Range currCell = yuk[call.position.RowFirst + 1, fieldCounter] as Excel.Range;
+                        Excel.Range currCell = sheetCells[call.position.RowFirst + 1, fieldCounter] as Excel.Range;
                         Xml.XmlNode currNode = null;
                         try
                         {
@@ -823,7 +823,7 @@ namespace RenmeRia
                         }
                         else
                         {
-                            bondFieldObject = allWances.Find(item => item.Id == field);
+                            bondFieldObject = allFields.Find(item => item.Id == field);
                             strFormat = bondFieldObject.Format;
                         }
                         currCell.NumberFormat = strFormat;
@@ -854,10 +854,10 @@ namespace RenmeRia
                     {
                         bond_sheet = bond_book.ActiveSheet as Excel._Worksheet;
                     }
-                    Excel.Range invalidSheetRange = bond_sheet.Cells[
+                    Excel.Range noticeCell = bond_sheet.Cells[
                         firstCall.position.RowFirst + 3, firstCall.position.ColumnFirst + 1
                     ] as Excel.Range;
-                    invalidSheetRange.Value = "Upgrade to renmeria Pro to see premium information like estimated price, stress testing and historical data.";
+                    noticeCell.Value = "Upgrade to renmeria Pro to see premium information like estimated price, stress testing and historical data.";
                     if (Marshal.IsComObject(bond_book)) Marshal.ReleaseComObject(bond_book);
                     if (Marshal.IsComObject(bond_sheet)) Marshal.ReleaseComObject(bond_sheet);
                 }
@@ -1092,8 +1092,7 @@ namespace RenmeRia
             }
 
             // Slots after the last template go back to the placeholder and are disabled.
-            int i = count;
-            for (count = i; count < 6; count++)
+            for (; count < 6; count++)
             {
                 if (count == 1)
                     tempRibButton = bvRibbonReport_Spot1;
