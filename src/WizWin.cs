@@ -159,11 +159,10 @@ namespace RenmeRia {
       if (selectedRange.Count > 1) {
         System.Array values = selectedRange.Value as System.Array;
         foreach (object cell in values) {
-          object cellValue = cell;
           // Only values exactly 9 characters long are kept, and they are upper-cased. Empty cells
           // come back as null and are skipped.
-          if (cellValue != null && cellValue.ToString().Length == 9 && cusips.Count < 500) {
-            cusips.Add(cellValue.ToString().ToUpper());
+          if (cell != null && cell.ToString().Length == 9 && cusips.Count < 500) {
+            cusips.Add(cell.ToString().ToUpper());
           }
         }
       } else {
@@ -201,7 +200,7 @@ namespace RenmeRia {
       BVRegistry reg = new BVRegistry();
       // A registry "premium" value other than "1" marks the user as non-premium, and premium rows
       // are greyed out below. An absent value reads as "".
-      string brand = reg.getValue("premium", "");
+      string isPremium = reg.getValue("premium", "");
 
       foreach (BondField field in Constants.bondFields) {
         addIndex = P2_availableFields.Rows.Add();
@@ -209,7 +208,7 @@ namespace RenmeRia {
         P2_availableFields.Rows[addIndex].Cells[1].Value = field.Description;
         P2_availableFields.Rows[addIndex].Cells[2].Value = field.Premium.ToString();
 
-        if (field.Premium && brand != "1") {
+        if (field.Premium && isPremium != "1") {
           P2_availableFields.Rows[addIndex].DefaultCellStyle.ForeColor = Color.DarkGray;
         }
       }
@@ -233,8 +232,6 @@ namespace RenmeRia {
     /// Handles the next button click
     /// </summary>
     private void nextBtn_Click(object sender, EventArgs e) {
-      string cusip;
-
       // Each step change updates the visible content panel, the Next/Previous state and the step
       // colours together. Dark green marks a finished step and light green the current one.
       if (mode == 1) {
@@ -261,15 +258,13 @@ namespace RenmeRia {
           // The confirm lists are cleared and refilled on every visit, so going back and changing
           // a selection shows up here.
           foreach (var item in P1_selectedCusips.Items) {
-            cusip = (String)item;
-            P3_selectedCusips.Items.Add(cusip);
+            P3_selectedCusips.Items.Add(item);
           }
           P3_selectedFields.Items.Clear();
           // In report mode no fields can be chosen, so this copies whatever the selected-fields
           // list currently holds.
           foreach (var item in P2_selectedFields.Items) {
-            cusip = (String)item;
-            P3_selectedFields.Items.Add(cusip);
+            P3_selectedFields.Items.Add(item);
           }
 
           mode = 3; // use mode 3 for report mode as well
@@ -301,13 +296,11 @@ namespace RenmeRia {
         step3Panel.BackColor = Color.LightGreen;
         P3_selectedCusips.Items.Clear();
         foreach (var item in P1_selectedCusips.Items) {
-          cusip = (String)item;
-          P3_selectedCusips.Items.Add(cusip);
+          P3_selectedCusips.Items.Add(item);
         }
         P3_selectedFields.Items.Clear();
         foreach (var item in P2_selectedFields.Items) {
-          cusip = (String)item;
-          P3_selectedFields.Items.Add(cusip);
+          P3_selectedFields.Items.Add(item);
         }
         mode = 3;
       } else if (mode == 3) {
@@ -462,7 +455,7 @@ namespace RenmeRia {
       // styling that the load step applies.
       P2_availableFields.Rows.Clear();
       int addIndex = 0;
-      string brand = new BVRegistry().getValue("premium", "");
+      string isPremium = new BVRegistry().getValue("premium", "");
 
       foreach (BondField field in Constants.bondFields) {
         bool add = false;
@@ -475,9 +468,9 @@ namespace RenmeRia {
           // surrounding \S* does not narrow the match, so any case-insensitive substring of the id
           // or description counts as a hit.
           string searchText = Regex.Escape(P2_searchBox.Text);
-          Match descMatch = System.Text.RegularExpressions.Regex.Match(field.Description,
+          Match descMatch = Regex.Match(field.Description,
             @"\S*("+searchText+@")\S*", RegexOptions.IgnoreCase);
-          Match idMatch = System.Text.RegularExpressions.Regex.Match(field.Id,
+          Match idMatch = Regex.Match(field.Id,
             @"\S*("+searchText+@")\S*", RegexOptions.IgnoreCase);
 
           if (descMatch.Success || idMatch.Success) {
@@ -492,7 +485,7 @@ namespace RenmeRia {
           P2_availableFields.Rows[addIndex].Cells[0].Value = field.Id;
           P2_availableFields.Rows[addIndex].Cells[1].Value = field.Description;
           P2_availableFields.Rows[addIndex].Cells[2].Value = field.Premium.ToString();
-          if (field.Premium && brand != "1") {
+          if (field.Premium && isPremium != "1") {
             P2_availableFields.Rows[addIndex].DefaultCellStyle.ForeColor = Color.DarkGray;
           }
         }
@@ -526,13 +519,13 @@ namespace RenmeRia {
           }
         }
         
-        // do not allow brands to add premium fields
+        // do not allow non-premium users to add premium fields
         BVRegistry reg = new BVRegistry();
-        string brand = reg.getValue("premium", "");
+        string isPremium = reg.getValue("premium", "");
         // The hidden Premium column holds bool.ToString() text, so this compares against "False".
         // Premium rows move only when the registry "premium" value is "1". Otherwise they stay
         // where they are without a message.
-        if (row.Cells[2].Value.ToString() == "False" || brand == "1") {
+        if (row.Cells[2].Value.ToString() == "False" || isPremium == "1") {
           P2_selectedFields.Items.Add(row.Cells[0].Value);
           P2_availableFields.Rows.Remove(row);
         }
@@ -681,11 +674,11 @@ namespace RenmeRia {
     /// <param name="fields"></param>
     public void loadSelectedFieldsFromCSL(string fields) {
       // Splitting an empty string gives one empty entry, and it is added like any other.
-      string[] fielArr = fields.Split(',');
+      string[] fieldArr = fields.Split(',');
       
       // empty out existing selections
       P2_selectedFields.Items.Clear();
-      foreach (string field in fielArr) {
+      foreach (string field in fieldArr) {
         // the 255 char restriction only exists in pre excel2010
         if (AddinModule.CurrentInstance.HostMajorVersion < 14) {
           string[] existingArr = new string[P2_selectedFields.Items.Count];
