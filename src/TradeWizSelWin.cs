@@ -21,13 +21,12 @@ namespace RenmeRia {
 
             // Obtain and set the active cell.
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
-            object o;
             // With no workbook open there is no active cell.
-            o = app.ActiveCell == null ? null : ((Excel.Range)app.ActiveCell).Value;
+            object value = app.ActiveCell == null ? null : app.ActiveCell.Value;
             // Only text exactly nine characters long replaces the shown value. Empty cells or
             // other lengths keep the earlier pick.
-            if (o != null && o.ToString().Length == 9)
-                currentCUSIP.Text = o.ToString();
+            if (value != null && value.ToString().Length == 9)
+                currentCUSIP.Text = value.ToString();
 
             // Start the global mouse hook.
             mouseHook = new MouseHook();
@@ -54,9 +53,9 @@ namespace RenmeRia {
         private void mouseHook_MouseUp(object sender, MouseEventArgs e) {
             // Listen for global mouse clicks so we know when they are pointing to a new cell in Excel.
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
-            object o = app.ActiveCell == null ? null : ((Excel.Range)app.ActiveCell).Value;
-            if (o != null && o.ToString().Length == 9)
-                currentCUSIP.Text = o.ToString();
+            object value = app.ActiveCell == null ? null : app.ActiveCell.Value;
+            if (value != null && value.ToString().Length == 9)
+                currentCUSIP.Text = value.ToString();
         }
 
         private void okBtn_Click(object sender, EventArgs e) {

@@ -499,12 +499,12 @@ namespace RenmeRia
 			this.customEndDate.CustomFormat = " ";
 			this.customStartDate.CustomFormat = " ";
 
-			Excel._Application a = AddinModule.CurrentInstance.ExcelApp;
-			object theValue =  a.ActiveCell.Value;
+			Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
+			object theValue =  app.ActiveCell.Value;
 			// Prefills the identifier from the active cell only when that cell's text is exactly 9
 			// characters. Setting the text fires TextChanged, which re-checks Submit.
 			if (theValue != null && theValue.ToString().Length==9) {
-			  this.cusip.Text = (string)theValue.ToString();
+			  this.cusip.Text = theValue.ToString();
 			}
 			// Restores the header choice the user made last time. DisplayHeader_CheckedChanged
 			// stores that choice on the add-in instance.
@@ -625,16 +625,16 @@ namespace RenmeRia
 		}
 
 		private void _checkEnableNext() {
-			bool a = false;
-			if (rangeAll.Checked) a = true;
-			else if (rangeLastMonth.Checked) a = true;
-			else if (rangeLastWeek.Checked) a = true;
-			else if (rangeLastYear.Checked) a = true;
-			else if (rangeThisMonth.Checked) a = true;
-			else if (rangeThisWeek.Checked) a = true;
-			else if (rangeToday.Checked) a = true;
-			else if (rangeYesterday.Checked) a = true;
-			else if (rangeYTD.Checked) a = true;
+			bool periodChosen = false;
+			if (rangeAll.Checked) periodChosen = true;
+			else if (rangeLastMonth.Checked) periodChosen = true;
+			else if (rangeLastWeek.Checked) periodChosen = true;
+			else if (rangeLastYear.Checked) periodChosen = true;
+			else if (rangeThisMonth.Checked) periodChosen = true;
+			else if (rangeThisWeek.Checked) periodChosen = true;
+			else if (rangeToday.Checked) periodChosen = true;
+			else if (rangeYesterday.Checked) periodChosen = true;
+			else if (rangeYTD.Checked) periodChosen = true;
 			else {		
 				// A CustomFormat of a single space is the "no date chosen" marker: the picker
 				// shows blank until its dropdown is opened. Only when both pickers have left that
@@ -643,13 +643,13 @@ namespace RenmeRia
 					// The end date must be strictly after the start date. Picking the same day for
 					// both leaves Submit disabled.
 					if (this.customEndDate.Value.CompareTo(this.customStartDate.Value)>0) {
-						a = true;
+						periodChosen = true;
 					}
 				}
 			}
 			// A period alone is not enough. The identifier must also be exactly 9 characters,
 			// which is the text box's MaxLength.
-			if (a && cusip.Text.Length==9) {
+			if (periodChosen && cusip.Text.Length==9) {
 				submitBtn.Enabled = true;
 			} else {
 				submitBtn.Enabled = false;

@@ -181,7 +181,7 @@ namespace RenmeRia {
             Excel._Application app = AddinModule.CurrentInstance.ExcelApp;
             // With no workbook open there is no active cell, and the shown address stays.
             if (app.ActiveCell != null)
-                currentCell.Text = ((Excel.Range)app.ActiveCell).Address;
+                currentCell.Text = app.ActiveCell.Address;
         }
 
         private void mouseHook_MouseUp(object sender, MouseEventArgs e) {
