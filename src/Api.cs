@@ -46,15 +46,13 @@ namespace RenmeRia
                     // set response format based on api response
                     postParams = postParams + "&output_format=xml";
 
-                    //encode the POST string. 
-                    string postData = postParams.ToString();
                     // The length counts characters, which equals the byte count only because the
                     // body is written as ASCII.
-                    req.ContentLength = postData.Length;
+                    req.ContentLength = postParams.Length;
 
                     //write request.
                     StreamWriter stOut = new StreamWriter(req.GetRequestStream(), System.Text.Encoding.ASCII);
-                    stOut.Write(postData);
+                    stOut.Write(postParams);
                     stOut.Close();
 
                     //read response 

@@ -182,7 +182,7 @@ namespace RenmeRia
 						return (fieldnamesStr is string) ? (object)"The CUSIP must be a 9 character string" : (object)"The field names must be a comma deliminated string";
 					}
 
-					return (object)AddinExpress.MSO.ADXExcelError.xlErrorValue;
+					return AddinExpress.MSO.ADXExcelError.xlErrorValue;
 				}
             }
 		}

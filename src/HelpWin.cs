@@ -49,7 +49,7 @@ namespace RenmeRia
         {
             // The term is URL-encoded so spaces, & or # in it stay inside the search parameter
             // instead of splitting the query. An empty box still sends an empty search.
-            loadHelpUrl("http://www.renmeria.example/api/help/search?search=" + HttpUtility.UrlEncode(helpWinSearch.Text.ToString()));
+            loadHelpUrl("http://www.renmeria.example/api/help/search?search=" + HttpUtility.UrlEncode(helpWinSearch.Text));
         }
 
         private void HelpWin_Load(object sender, EventArgs e)

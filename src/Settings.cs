@@ -366,12 +366,12 @@ namespace RenmeRia
         private void Settings_Load(object sender, EventArgs e)
         {
             // Load any saved info
-            string username = reg.getValue("username", "") as string;
+            string username = reg.getValue("username", "");
             if( username != null )
                 this.usernameField.Text = username;
 
             // Show the logged in status if a token is saved
-            string token = reg.getValue("token", "") as string;
+            string token = reg.getValue("token", "");
             if (token != null && token != "")
             {
                 statusLbl.Text = "Your have successfully logged in to RenmeRia";
