@@ -15,7 +15,7 @@ namespace RenmeRia {
   public partial class WizWin : System.Windows.Forms.Form {
     private System.Windows.Forms.Panel headerPanel;
     private System.Windows.Forms.Label headerLbl;
-    private System.Windows.Forms.PictureBox SettingsHelpBtn;
+    private System.Windows.Forms.PictureBox wizHelpBtn;
     private System.Windows.Forms.Panel step1Panel;
     private System.Windows.Forms.Label step1LBL;
     private System.Windows.Forms.Panel step2Panel;
@@ -120,7 +120,7 @@ namespace RenmeRia {
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
-    private void SettingsHelpBtn_Click(Object sender, EventArgs e) {
+    private void wizHelpBtn_Click(Object sender, EventArgs e) {
       AddinModule.CurrentInstance.showHelpWin("topic?topic=functionwizard");
     }
 
@@ -731,7 +731,7 @@ namespace RenmeRia {
     private void InitializeComponent() {
       System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WizWin));
       this.headerPanel = new System.Windows.Forms.Panel();
-      this.SettingsHelpBtn = new System.Windows.Forms.PictureBox();
+      this.wizHelpBtn = new System.Windows.Forms.PictureBox();
       this.headerLbl = new System.Windows.Forms.Label();
       this.step1Panel = new System.Windows.Forms.Panel();
       this.step1LBL = new System.Windows.Forms.Label();
@@ -778,7 +778,7 @@ namespace RenmeRia {
       this.P3_selectCusipsLBL = new System.Windows.Forms.Label();
       this.P3_selectedCusips = new System.Windows.Forms.ListBox();
       this.headerPanel.SuspendLayout();
-      ((System.ComponentModel.ISupportInitialize)(this.SettingsHelpBtn)).BeginInit();
+      ((System.ComponentModel.ISupportInitialize)(this.wizHelpBtn)).BeginInit();
       this.step1Panel.SuspendLayout();
       this.step2Panel.SuspendLayout();
       this.step3Panel.SuspendLayout();
@@ -793,24 +793,24 @@ namespace RenmeRia {
       // headerPanel
       // 
       this.headerPanel.BackColor = SystemColors.ActiveCaption;
-      this.headerPanel.Controls.Add(this.SettingsHelpBtn);
+      this.headerPanel.Controls.Add(this.wizHelpBtn);
       this.headerPanel.Controls.Add(this.headerLbl);
       this.headerPanel.Location = new System.Drawing.Point(-9, -2);
       this.headerPanel.Name = "headerPanel";
       this.headerPanel.Size = new System.Drawing.Size(568, 53);
       this.headerPanel.TabIndex = 0;
       // 
-      // SettingsHelpBtn
+      // wizHelpBtn
       // 
-      this.SettingsHelpBtn.BackColor = System.Drawing.Color.Transparent;
-      this.SettingsHelpBtn.Image = global::RenmeRia.Properties.Resources.help16;
-      this.SettingsHelpBtn.Location = new System.Drawing.Point(538, 21);
-      this.SettingsHelpBtn.Name = "SettingsHelpBtn";
-      this.SettingsHelpBtn.Size = new System.Drawing.Size(16, 16);
-      this.SettingsHelpBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
-      this.SettingsHelpBtn.TabIndex = 2;
-      this.SettingsHelpBtn.TabStop = false;
-      this.SettingsHelpBtn.Click += new System.EventHandler(this.SettingsHelpBtn_Click);
+      this.wizHelpBtn.BackColor = System.Drawing.Color.Transparent;
+      this.wizHelpBtn.Image = global::RenmeRia.Properties.Resources.help16;
+      this.wizHelpBtn.Location = new System.Drawing.Point(538, 21);
+      this.wizHelpBtn.Name = "wizHelpBtn";
+      this.wizHelpBtn.Size = new System.Drawing.Size(16, 16);
+      this.wizHelpBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+      this.wizHelpBtn.TabIndex = 2;
+      this.wizHelpBtn.TabStop = false;
+      this.wizHelpBtn.Click += new System.EventHandler(this.wizHelpBtn_Click);
       // 
       // headerLbl
       // 
@@ -1323,7 +1323,7 @@ namespace RenmeRia {
       this.Load += new System.EventHandler(this.WizWin_Load);
       this.headerPanel.ResumeLayout(false);
       this.headerPanel.PerformLayout();
-      ((System.ComponentModel.ISupportInitialize)(this.SettingsHelpBtn)).EndInit();
+      ((System.ComponentModel.ISupportInitialize)(this.wizHelpBtn)).EndInit();
       this.step1Panel.ResumeLayout(false);
       this.step1Panel.PerformLayout();
       this.step2Panel.ResumeLayout(false);
